@@ -821,12 +821,12 @@ namespace BrainDescript
             g_electrodes_source[cbElecNum.SelectedIndex - 1].SetRadius(g_electrodes_source[cbElecNum.SelectedIndex - 1].GetRadius()
                                                                         + slider_elec_modify_radius.Value);
 
-            if (g_electrodes_source[cbElecNum.SelectedIndex - 1].GetRadius() + slider_elec_modify_radius.Value < 1.5)
+            if (g_electrodes_source[cbElecNum.SelectedIndex - 1].GetRadius() < 1.5)
             {
                 g_electrodes_source[cbElecNum.SelectedIndex - 1].SetRadius(1.5);
             }
 
-            if (g_electrodes_source[cbElecNum.SelectedIndex - 1].GetRadius() + slider_elec_modify_radius.Value > 3.0)
+            if (g_electrodes_source[cbElecNum.SelectedIndex - 1].GetRadius() > 3.0)
             {
                 g_electrodes_source[cbElecNum.SelectedIndex - 1].SetRadius(3.0);
             }
@@ -2027,14 +2027,12 @@ namespace BrainDescript
                 vtkActor electrode = vtkActor.New();
                 electrode.SetMapper(map);
 
-                if (cbBrainColorbar.SelectedIndex == 0)
+                if (cbElecColorbar.SelectedIndex == 0)
                 {
-                    // This overload takes its colours from the brain colorbar choice, while the
-                    // fixed-range overload uses cbElecColorbar.
                     double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63)); ;
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
-                if (cbBrainColorbar.SelectedIndex == 1)
+                if (cbElecColorbar.SelectedIndex == 1)
                 {
                     double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63)); ;
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
