@@ -1,7 +1,6 @@
 // Stand-in for the VTK toolkit's .NET wrapper (Kitware.VTK.dll): it keeps what is set on it and
 // draws nothing. Only the classes and members that BrainDescript calls are here.
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Kitware.VTK
@@ -94,38 +93,32 @@ namespace Kitware.VTK
 
     public class vtkRenderer
     {
-        List<vtkProp> g_props = new List<vtkProp>();
         vtkCamera g_camera = new vtkCamera();
         double[] g_background = new double[3];
 
         //AddActor
         public void AddActor(vtkProp prop)
         {
-            g_props.Add(prop);
         }
 
         //AddActor2D
         public void AddActor2D(vtkProp prop)
         {
-            g_props.Add(prop);
         }
 
         //RemoveActor
         public void RemoveActor(vtkProp prop)
         {
-            g_props.Remove(prop);
         }
 
         //RemoveActor2D
         public void RemoveActor2D(vtkProp prop)
         {
-            g_props.Remove(prop);
         }
 
         //RemoveAllViewProps
         public void RemoveAllViewProps()
         {
-            g_props.Clear();
         }
 
         //ResetCamera
