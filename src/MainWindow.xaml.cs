@@ -1136,12 +1136,15 @@ namespace BrainDescript
         //Correlation Matrix
         public void CorrelationMatrixPlot()
         {
+            if (g_value.Count == 0)
+                return;
+
             //find max and min
-            double max = g_value[0][0];
-            double min = g_value[0][0];
+            double max = double.MinValue;
+            double min = double.MaxValue;
             for (int i = 0; i < g_value.Count; i++)
             {
-                for (int j = 0; j < g_value[0].Count; j++)
+                for (int j = 0; j < g_value[i].Count; j++)
                 {
                     if (g_value[i][j] > max)
                     {
@@ -1171,14 +1174,14 @@ namespace BrainDescript
             int width = g_value.Count;
             // The cell size uses the larger of the row and column counts so the whole grid fits in
             // the 200-pixel canvas. For example, 8 rows by 10 columns gives 20-pixel cells.
-            if (g_value[0].Count > g_value.Count)
+            if (g_value.Max(row => row.Count) > g_value.Count)
             {
-                width = g_value[0].Count;
+                width = g_value.Max(row => row.Count);
             }
             cvCorrMat.Children.Clear();
             for (int i = 0; i < g_value.Count; i++)
             {
-                for (int j = 0; j < g_value[0].Count; j++)
+                for (int j = 0; j < g_value[i].Count; j++)
                 {
                     Rectangle rect = new Rectangle();
                     rect.Width = 200.0 / width;
