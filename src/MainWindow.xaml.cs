@@ -743,6 +743,9 @@ namespace BrainDescript
             if (g_BrainActor == null)// is brain exist
                 return;
 
+            if (cbElecNum.SelectedIndex < 1)// is an electrode selected
+                return;
+
             // Combo item 0 stands for no electrode, so item k refers to electrode k at list index
             // k-1.
             g_electrodes[cbElecNum.SelectedIndex - 1].SetPosition(g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[0] + slider_elec_modify_x.Value,
@@ -770,6 +773,9 @@ namespace BrainDescript
             if (g_BrainActor == null)// is brain exist
                 return;
 
+            if (cbElecNum.SelectedIndex < 1)// is an electrode selected
+                return;
+
             g_electrodes[cbElecNum.SelectedIndex - 1].SetPosition(g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[0],
                                                                 g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[1] + slider_elec_modify_y.Value,
                                                                 g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[2]);
@@ -793,6 +799,9 @@ namespace BrainDescript
             if (g_BrainActor == null)// is brain exist
                 return;
 
+            if (cbElecNum.SelectedIndex < 1)// is an electrode selected
+                return;
+
             g_electrodes[cbElecNum.SelectedIndex - 1].SetPosition(g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[0],
                                                                 g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[1],
                                                                 g_electrodes[cbElecNum.SelectedIndex - 1].GetPosition()[2] + slider_elec_modify_z.Value);
@@ -814,6 +823,9 @@ namespace BrainDescript
                 return;
 
             if (g_BrainActor == null)// is brain exist
+                return;
+
+            if (cbElecNum.SelectedIndex < 1)// is an electrode selected
                 return;
 
             // The radius step is applied first. The following checks then keep the result within
