@@ -1359,10 +1359,10 @@ namespace BrainDescript
             //Threshold
             if (checkThresholdAuto.IsChecked == true)
             {
-                // The auto range is symmetric around zero and uses the largest summed value, so
-                // zero always sits at the centre of the colorbar. The 0.0001 margin keeps the
+                // The auto range is symmetric around zero and uses the largest summed magnitude,
+                // so zero always sits at the centre of the colorbar. The 0.0001 margin keeps the
                 // range non-empty when every value is 0.
-                g_brainmapper.SetScalarRange(-value.Max() - 0.0001, value.Max() + 0.0001);
+                g_brainmapper.SetScalarRange(-value.Max(v => Math.Abs(v)) - 0.0001, value.Max(v => Math.Abs(v)) + 0.0001);
             }
             else
             {
