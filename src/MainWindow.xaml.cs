@@ -1787,10 +1787,20 @@ namespace BrainDescript
         //btnPlotConnection
         private void btnPlotConnection_Click(object sender, RoutedEventArgs e)
         {
+            if (g_value.Count == 0)
+            {
+                System.Windows.MessageBox.Show("Data not exist.");
+                return;
+            }
             // Connections need a square matrix, with row i and column j both indexing electrodes.
-            if (g_value.Count != g_value[0].Count)
+            if (g_value.Any(row => row.Count != g_value.Count))
             {
                 System.Windows.MessageBox.Show("This data is not a Correlation Matrix");
+                return;
+            }
+            if (g_value.Count > g_electrodes.Count)
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
                 return;
             }
 
@@ -2158,9 +2168,19 @@ namespace BrainDescript
         //btnRpElecUsingConnection
         private void btnRpElecUsingConnection_Click(object sender, RoutedEventArgs e)
         {
-            if (g_value.Count != g_value[0].Count)
+            if (g_value.Count == 0)
+            {
+                System.Windows.MessageBox.Show("Data not exist.");
+                return;
+            }
+            if (g_value.Any(row => row.Count != g_value.Count))
             {
                 System.Windows.MessageBox.Show("This data is not a Correlation Matrix");
+                return;
+            }
+            if (g_value.Count > g_electrodes.Count)
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
                 return;
             }
 
