@@ -2154,6 +2154,18 @@ namespace BrainDescript
         //btnRpElecUsingLineData
         private void btnRpElecUsingLineData_Click(object sender, RoutedEventArgs e)
         {
+            if (g_value.Count == 0 || g_value[cbLineOfData.SelectedIndex].Count == 0)
+            {
+                System.Windows.MessageBox.Show("Data not exist.");
+                return;
+            }
+            // A line may hold fewer values than there are electrodes, but not more.
+            if (g_value[cbLineOfData.SelectedIndex].Count > g_electrodes.Count)
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
+                return;
+            }
+
             if (rbDataScale_AutoRange.IsChecked == true)
             {
                 Electrodes_replot(g_value[cbLineOfData.SelectedIndex]);
