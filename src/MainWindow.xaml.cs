@@ -1551,6 +1551,13 @@ namespace BrainDescript
         //Save Gaussian picture
         private void SaveResult_AllGaussMapping()
         {
+            // Every data line must hold exactly one value per electrode, in electrode order.
+            if (g_value.Any(line => line.Count != g_electrodes.Count))
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
+                return;
+            }
+
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "Bitmap files (*.bmp)|*.bmp";
             if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
@@ -1584,6 +1591,13 @@ namespace BrainDescript
         //Save Linear picture
         private void SaveResult_AllLinearMapping()
         {
+            // Every data line must hold exactly one value per electrode, in electrode order.
+            if (g_value.Any(line => line.Count != g_electrodes.Count))
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
+                return;
+            }
+
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "Bitmap files (*.bmp)|*.bmp";
             if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
@@ -1612,6 +1626,13 @@ namespace BrainDescript
         //Save spheres according to Electrodes' value
         private void SaveResult_AllElectrodesPower()
         {
+            // Every data line must hold at least one value, and no more than there are electrodes.
+            if (g_value.Any(line => line.Count == 0 || line.Count > g_electrodes.Count))
+            {
+                System.Windows.MessageBox.Show("Electrodes number not match data.");
+                return;
+            }
+
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "Bitmap files (*.bmp)|*.bmp";
             if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
