@@ -2368,38 +2368,38 @@ namespace BrainDescript
 
                 double dis;
                 // The camera keeps its current distance from the focal point. The chosen axis
-                // coordinate is set to that distance or its negative, and the other two
+                // coordinate is the focal point's plus or minus that distance, and the other two
                 // coordinates are copied from the focal point.
                 dis = Math.Sqrt((posX - fpX) * (posX - fpX) + (posY - fpY) * (posY - fpY) + (posZ - fpZ) * (posZ - fpZ));
 
                 if (rbCameraPosition_X_forward.IsChecked == true)
                 {
-                    cam.SetPosition(dis, fpY, fpZ);
+                    cam.SetPosition(fpX + dis, fpY, fpZ);
                 }
 
                 if (rbCameraPosition_X_backward.IsChecked == true)
                 {
-                    cam.SetPosition(-dis, fpY, fpZ);
+                    cam.SetPosition(fpX - dis, fpY, fpZ);
                 }
 
                 if (rbCameraPosition_Y_forward.IsChecked == true)
                 {
-                    cam.SetPosition(fpX, dis, fpZ);
+                    cam.SetPosition(fpX, fpY + dis, fpZ);
                 }
 
                 if (rbCameraPosition_Y_backward.IsChecked == true)
                 {
-                    cam.SetPosition(fpX, -dis, fpZ);
+                    cam.SetPosition(fpX, fpY - dis, fpZ);
                 }
 
                 if (rbCameraPosition_Z_forward.IsChecked == true)
                 {
-                    cam.SetPosition(fpX, fpY, dis);
+                    cam.SetPosition(fpX, fpY, fpZ + dis);
                 }
 
                 if (rbCameraPosition_Z_backward.IsChecked == true)
                 {
-                    cam.SetPosition(fpX, fpY, -dis);
+                    cam.SetPosition(fpX, fpY, fpZ - dis);
                 }
 
                 // The clipping range must be reset after moving the camera, or parts of the model
