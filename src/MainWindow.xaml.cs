@@ -2084,12 +2084,13 @@ namespace BrainDescript
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
 
-                // The new actor replaces the old one at the same index, so captions and sources
-                // stay matched by position. The sphere source list is not replaced.
+                // The new actor and its sphere source replace the old ones at the same index, so
+                // captions and sources stay matched by position.
                 ren.RemoveActor(g_electrodes[slec]);
                 g_electrodes.RemoveAt(slec);
                 g_electrodes.Insert(slec, electrode);
                 ren.AddActor(g_electrodes[slec]);
+                g_electrodes_source[slec] = electrodeSource;
 
                 _renderControl.RenderWindow.GetInteractor().Render();
             }
@@ -2166,6 +2167,7 @@ namespace BrainDescript
                 g_electrodes.RemoveAt(slec);
                 g_electrodes.Insert(slec, electrode);
                 ren.AddActor(g_electrodes[slec]);
+                g_electrodes_source[slec] = electrodeSource;
 
                 _renderControl.RenderWindow.GetInteractor().Render();
             }
@@ -2303,6 +2305,7 @@ namespace BrainDescript
                 g_electrodes.RemoveAt(slec);
                 g_electrodes.Insert(slec, electrode);
                 ren.AddActor(g_electrodes[slec]);
+                g_electrodes_source[slec] = electrodeSource;
 
                 _renderControl.RenderWindow.GetInteractor().Render();
             }
