@@ -1308,7 +1308,7 @@ namespace BrainDescript
             _renderControl.RenderWindow.GetInteractor().Render();
         }
         //Gaussian Method
-        private void GaussPlot(List<double> _elecValue, double gsp)
+        private void GaussPlot(List<double> _elecValue, double extend)
         {
             double[] value = new double[points.Count];
             for (int i = 0; i < points.Count; i++)
@@ -1327,25 +1327,25 @@ namespace BrainDescript
                 elecCenter.Add(centerPoint);
             }
 
-            double gsd;
+            double dz;
             for (int selec = 0; selec < g_electrodes.Count; selec++)
             {
                 for (int ppoint = 0; ppoint < points.Count; ppoint++)
                 {
                     // These are per-axis absolute offsets. Only their squares are used below, so
                     // the signs do not matter.
-                    gsd = Math.Abs(points[ppoint].z - elecCenter[selec].z);
-                    double gfpx;
-                    gfpx = Math.Abs(points[ppoint].y - elecCenter[selec].y);
-                    double gffx;
-                    gffx = Math.Abs(points[ppoint].x - elecCenter[selec].x);
+                    dz = Math.Abs(points[ppoint].z - elecCenter[selec].z);
+                    double dy;
+                    dy = Math.Abs(points[ppoint].y - elecCenter[selec].y);
+                    double dx;
+                    dx = Math.Abs(points[ppoint].x - elecCenter[selec].x);
 
-                    // Each electrode adds its value weighted by exp(-d² / gsp), where d² is the
-                    // squared distance to the vertex. For example, with gsp = 100 (the slider
+                    // Each electrode adds its value weighted by exp(-d² / extend), where d² is the
+                    // squared distance to the vertex. For example, with extend = 100 (the slider
                     // default) an electrode 10 units away contributes value * exp(-1), about 0.37
                     // of its value. Contributions are summed, not averaged, so electrodes that lie
                     // close together reinforce each other.
-                    value[ppoint] = value[ppoint] + _elecValue[selec] * Math.Exp(-(gffx * gffx + gfpx * gfpx + gsd * gsd) / gsp);
+                    value[ppoint] = value[ppoint] + _elecValue[selec] * Math.Exp(-(dx * dx + dy * dy + dz * dz) / extend);
                 }
             }
 
