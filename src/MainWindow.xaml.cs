@@ -79,22 +79,22 @@ namespace BrainDescript
                     while ((strLine = fileR.ReadLine()) != null)
                     {
                         string[] str;
-                        List<double> stringList;
+                        List<double> valueList;
                         double val;
 
                         // Rows are tab-separated, and tokens that do not parse as numbers are
                         // dropped, so rows can end up with different lengths.
                         str = strLine.Split('\t');
-                        stringList = new List<double>();
+                        valueList = new List<double>();
                         foreach (string s in str)
                         {
                             if (double.TryParse(s, out val))
                             {
-                                stringList.Add(val);
+                                valueList.Add(val);
                             }
                         }
 
-                        g_value.Add(stringList);
+                        g_value.Add(valueList);
                     }
 
                     fileR.Close();
@@ -446,9 +446,9 @@ namespace BrainDescript
         {
             for (int i = 0; i < g_electrodes.Count; i++)
             {
-                int Lut = g_electrodes[i].GetVisibility();
+                int visibility = g_electrodes[i].GetVisibility();
 
-                if (Lut == 1)
+                if (visibility == 1)
                 {
                     checkBox_electrodes.IsChecked = false;
                     g_electrodes[i].VisibilityOff();
@@ -1238,20 +1238,20 @@ namespace BrainDescript
                 while ((strLine = fileR.ReadLine()) != null)
                 {
                     string[] str;
-                    List<double> stringList;
+                    List<double> valueList;
                     double val;
 
                     str = strLine.Split('\t');
-                    stringList = new List<double>();
+                    valueList = new List<double>();
                     foreach (string s in str)
                     {
                         if (double.TryParse(s, out val))
                         {
-                            stringList.Add(val);
+                            valueList.Add(val);
                         }
                     }
 
-                    g_value.Add(stringList);
+                    g_value.Add(valueList);
                 }
 
                 fileR.Close();
