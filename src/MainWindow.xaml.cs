@@ -711,7 +711,7 @@ namespace BrainDescript
             _renderControl.RenderWindow.GetInteractor().MouseMoveEvt += MainWindow_MouseMoveEvt;
 
             picker = vtkCellPicker.New();
-            _renderControl.RenderWindow.GetInteractor().SetPicker((vtkAbstractPicker)picker);
+            _renderControl.RenderWindow.GetInteractor().SetPicker(picker);
 
             btnPlaceElec.IsEnabled = false;
             btnEndPlace.IsEnabled = true;
@@ -925,8 +925,7 @@ namespace BrainDescript
                 return;
             }
 
-            double[] P = new double[3];
-            P = picker.GetPickPosition();
+            double[] P = picker.GetPickPosition();
 
             // The world pick position must also match the one recorded on press, so clicks where
             // the surface point changed between press and release are ignored.
@@ -1051,8 +1050,7 @@ namespace BrainDescript
                 return;
             }
 
-            double[] P = new double[3];
-            P = picker.GetPickPosition();
+            double[] P = picker.GetPickPosition();
 
             _xAxis = P[0];
             _yAxis = P[1];
@@ -2075,12 +2073,12 @@ namespace BrainDescript
 
                 if (cbElecColorbar.SelectedIndex == 0)
                 {
-                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
                 if (cbElecColorbar.SelectedIndex == 1)
                 {
-                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
 
@@ -2154,12 +2152,12 @@ namespace BrainDescript
 
                 if (cbElecColorbar.SelectedIndex == 0)
                 {
-                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
                 if (cbElecColorbar.SelectedIndex == 1)
                 {
-                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
 
@@ -2292,12 +2290,12 @@ namespace BrainDescript
                 }
                 if (cbConnectionColorStyle.SelectedIndex == 1)
                 {
-                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
                 if (cbConnectionColorStyle.SelectedIndex == 2)
                 {
-                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63)); ;
+                    double[] rgbcolor = g_lut_red_blue.GetTableValue((int)(ratio * 63));
                     electrode.GetProperty().SetColor(rgbcolor[0], rgbcolor[1], rgbcolor[2]);
                 }
                                 
