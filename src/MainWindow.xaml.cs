@@ -757,7 +757,6 @@ namespace BrainDescript
             double z = g_elecLableCaptions[cbElecNum.SelectedIndex - 1].GetAttachmentPoint()[2];
             g_elecLableCaptions[cbElecNum.SelectedIndex - 1].SetAttachmentPoint(x, y, z);
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
 
             // The slider is set back to zero after each release, so its value always acts as a
@@ -785,7 +784,6 @@ namespace BrainDescript
             double z = g_elecLableCaptions[cbElecNum.SelectedIndex - 1].GetAttachmentPoint()[2];
             g_elecLableCaptions[cbElecNum.SelectedIndex - 1].SetAttachmentPoint(x, y, z);
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
 
             slider_elec_modify_y.Value = 0;
@@ -811,7 +809,6 @@ namespace BrainDescript
             double z = g_elecLableCaptions[cbElecNum.SelectedIndex - 1].GetAttachmentPoint()[2] + slider_elec_modify_z.Value;
             g_elecLableCaptions[cbElecNum.SelectedIndex - 1].SetAttachmentPoint(x, y, z);
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
 
             slider_elec_modify_z.Value = 0;
@@ -843,7 +840,6 @@ namespace BrainDescript
                 g_electrodes_source[cbElecNum.SelectedIndex - 1].SetRadius(3.0);
             }
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
 
             slider_elec_modify_radius.Value = 0;
@@ -1967,8 +1963,6 @@ namespace BrainDescript
             if (g_BrainActor == null)
                 return;
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
-
             g_BrainActor.GetProperty().SetOpacity(slider_brain_opacity.Value);
 
             _renderControl.RenderWindow.GetInteractor().Render();
@@ -1991,7 +1985,6 @@ namespace BrainDescript
                 g_colorbar.SetLookupTable(g_lut_red_blue);
             }
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
         }
         //connection's colorbar
@@ -2004,7 +1997,6 @@ namespace BrainDescript
             // change colour on the next Plot Connection.
             CorrelationMatrixPlot();
 
-            vtkRenderer ren = _renderControl.RenderWindow.GetRenderers().GetFirstRenderer();
             _renderControl.RenderWindow.GetInteractor().Render();
         }
 
